@@ -18,7 +18,7 @@ public class EnemyBase : MonoBehaviour {
 	protected float currentIndexScale;
 	protected EnemyHPBar enemyHPBar;
 	[HideInInspector]
-	public Player enemyController2D;
+	public EnemyController2D enemyController2D;
 	protected EnemyController2D enm2D;
 	protected string animationName;
 
@@ -50,7 +50,7 @@ public class EnemyBase : MonoBehaviour {
 		// Only the y scale is cached, as the base size for later scale changes.
 		currentIndexScale = enemyTrans.localScale.y;
 		enemyHPBar = GetComponent<EnemyHPBar>();
-		enemyController2D = GetComponent<Player>();
+		enemyController2D = GetComponent<EnemyController2D>();
 		enm2D = GetComponent<EnemyController2D>();
 	}
 	

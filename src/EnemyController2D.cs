@@ -13,7 +13,7 @@ public class EnemyController2D : MonoBehaviour {
 	private bool _oneWayPlatformsAreWalls;
 	private bool _restored=true;
 
-	private bool left, right, up;
+	protected bool left, right, up;
 	[HideInInspector]
 	public bool IsWalk = true;
 	private bool stopController = false;

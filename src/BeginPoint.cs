@@ -1,0 +1,10 @@
+using UnityEngine;
+using Rooster;
+
+public class BeginPoint : SingletonGame<BeginPoint> {
+
+	public Vector3 newPosition()
+	{
+		return transform.position;
+	}
+}

@@ -1,0 +1,7 @@
+public class Life : Pickup {
+
+	protected override void Collect()
+	{
+		ControllerManager.Instance.UpdateLife(1, null);
+	}
+}
