@@ -118,7 +118,7 @@ public static class Program
 		if (shop != null)
 		{
 			var items = UnityEngine.Object.FindObjectsOfType<ShopItem>().Select(i => " | " + i.title + " " + i.txtCoin.text + " icons " + i.iconList.Count(o => o.activeSelf));
-			return scene + " coin " + shop.txtCoin.text + string.Concat(items) + " | shop x " + shop.shop.localPosition.x + " in-app x " + shop.shopInApp.localPosition.x + popups;
+			return scene + " coin " + shop.txtCoin.text + string.Concat(items) + " | shop x " + shop.shop.localPosition.x.ToString("F0") + " in-app x " + shop.shopInApp.localPosition.x.ToString("F0") + popups;
 		}
 		var controller = UnityEngine.Object.FindObjectOfType<ControllerManager>();
 		if (controller == null)

@@ -259,24 +259,18 @@ namespace DG.Tweening
 
 		public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
 		{
-			float from = 0;
-			return Make(new Tweener(), t, duration, () => from = t.localPosition.x, e =>
-			{
-				Vector3 p = t.localPosition;
-				p.x = from + (endValue - from) * e;
-				t.localPosition = p;
-			});
+			return DOLocalMoveAxis(t, endValue, duration, p => p.x, (p, v) => new Vector3(v, p.y, p.z));
 		}
 
 		public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
 		{
+			return DOLocalMoveAxis(t, endValue, duration, p => p.y, (p, v) => new Vector3(p.x, v, p.z));
+		}
+
+		static Tweener DOLocalMoveAxis(Transform t, float endValue, float duration, Func<Vector3, float> get, Func<Vector3, float, Vector3> set)
+		{
 			float from = 0;
-			return Make(new Tweener(), t, duration, () => from = t.localPosition.y, e =>
-			{
-				Vector3 p = t.localPosition;
-				p.y = from + (endValue - from) * e;
-				t.localPosition = p;
-			});
+			return Make(new Tweener(), t, duration, () => from = get(t.localPosition), e => t.localPosition = set(t.localPosition, from + (endValue - from) * e));
 		}
 
 		public static Tweener DOScale(this Transform t, float endValue, float duration)
