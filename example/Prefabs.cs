@@ -73,6 +73,8 @@ public static class Prefabs
 	public static GameObject BossBullet()
 	{
 		var go = Root("BulletBoss");
+		// A tag of their own, so that stacked bullets don't take each other for the ground.
+		go.tag = "BulletBoss";
 		Bullet(go);
 		Box<BulletBoss>(go, 0.3f, 0.3f, true);
 		return go;

@@ -174,9 +174,23 @@ namespace DG.Tweening
 			{
 				foreach (Tween t in running.ToArray())
 				{
-					if (t.done || t.killed || t.Dead || t.Run(Time.deltaTime) >= 0)
+					if (t.done || t.killed || t.Dead || Safely(() => t.Run(Time.deltaTime) >= 0))
 						running.Remove(t);
 				}
+			}
+		}
+
+		// As DOTween's safe mode: an error in a tween or its callbacks is logged and ends that tween.
+		static bool Safely(Func<bool> step)
+		{
+			try
+			{
+				return step();
+			}
+			catch (Exception e)
+			{
+				Debug.LogError(e);
+				return true;
 			}
 		}
 
@@ -203,7 +217,7 @@ namespace DG.Tweening
 		{
 			Tween[] all = running.ToArray();
 			if (complete)
-				foreach (Tween t in all) t.Complete();
+				foreach (Tween t in all) Safely(() => { t.Complete(); return true; });
 			foreach (Tween t in all)
 			{
 				t.killed = !t.done;

@@ -165,8 +165,8 @@ namespace UnityEngine
 				var behaviour = obj as MonoBehaviour;
 				if (behaviour != null && behaviour.awoken && behaviour.Running)
 					behaviour.Send("OnDisable");
-				obj.destroyed = true;
 				((Component)obj).gameObject.components.Remove((Component)obj);
+				obj.destroyed = true;
 				StopRoutines(r => r.owner == obj);
 				return;
 			}

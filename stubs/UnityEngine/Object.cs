@@ -40,6 +40,13 @@ namespace UnityEngine
 			return !IsNull(obj);
 		}
 
+		// As in Unity, what the engine holds of a destroyed object can't be reached.
+		internal void Alive()
+		{
+			if (destroyed)
+				throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+		}
+
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj)
 		{
@@ -76,6 +83,11 @@ namespace UnityEngine
 		{
 			return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public sealed class GameObject : Object
@@ -137,7 +149,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component
 		{
 			var component = (T)Activator.CreateInstance(typeof(T), true);
-			component.gameObject = this;
+			component.owner = this;
 			components.Add(component);
 			if (activeInHierarchy && component is MonoBehaviour behaviour)
 				behaviour.Wake();
@@ -171,7 +183,9 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject { get; internal set; }
+		internal GameObject owner;
+
+		public GameObject gameObject { get { Alive(); return owner; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
@@ -312,8 +326,8 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+			get { Alive(); return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+			set { Alive(); localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
 		// Keeps the world position, as Unity's does.
