@@ -128,7 +128,8 @@ namespace UnityEngine
 				Touch(pair, "OnTriggerEnter2D");
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
 				Touch(pair, "OnTriggerExit2D");
-			touching = now;
+			// A collider despawned on touching may come back in the same place: it touches anew.
+			touching = new HashSet<(Collider2D, Collider2D)>(now.Where(p => p.Item1.gameObject.activeInHierarchy && p.Item2.gameObject.activeInHierarchy));
 		}
 
 		static bool Overlap(Collider2D a, Collider2D b)
