@@ -233,7 +233,7 @@ public class EnemyTests : SceneTest
 		EngineLoop.Run(1.9f);
 		Assert.True(all.All(On));
 		EngineLoop.Run(0.2f);
-		Assert.False(all.Any(On));
+		Assert.DoesNotContain(all, On);
 	}
 }
 
