@@ -41,7 +41,7 @@ public static class GameScene
 		Prefabs.Add<BeginPoint>(managers, "BeginPoint");
 		var bossHP = Prefabs.Add<BossHP>(managers, "BossHP");
 		bossHP.bar = Prefabs.Add<tk2dClippedSprite>(bossHP.gameObject, "Bar");
-		var help = Prefabs.Add<PanelHelp>(managers, "PanelHelp", 0, -10);
+		var help = Prefabs.Add<PanelHelp>(managers, "PanelHelp");
 		help.transform.localPosition = new Vector3(0, -10, 10);
 		help.txtHelp = Prefabs.Add<tk2dTextMesh>(help.gameObject, "Text");
 		roots.Add(managers);
