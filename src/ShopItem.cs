@@ -87,8 +87,8 @@ public class ShopItem : MonoBase
         {
             if(shop.success)
             {
-                CheckBuyItem();
                 Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.InAppSuccess, EncryptManager.decode("IRoUDiQbMhgCTzwYTQEKCl1XHBkZRFlP") + GetSku());
+                CheckBuyItem();
                 // Any successful in-app purchase also turns off ads and hides the banner.
                 GameSharedPref.RemoveAds();
 				Rooster.Singleton<AdmobManager>.Instance.HideBanner();

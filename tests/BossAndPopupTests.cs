@@ -102,11 +102,15 @@ public class BossAndPopupTests : SceneTest
 		Do("fight", "wait 0.4", "fight");
 		Assert.Equal(40, boss.HP);
 		Assert.Equal(0.5f, Find<BossHP>().bar.ClipRect.width);
+		// Killed while two shots are queued: they never fire.
+		var lives = Find<ControllerManager>().totalLife;
+		typeof(Boss4).GetMethod("Shoot", flags).Invoke(boss, null);
 		Do("wait 0.4", "fight");
 		Assert.Equal(0, boss.HP);
 		Assert.Null(Find<BulletBoss>());
 		Assert.True(Find<UIMainManager>().block.activeSelf);
-		Do("wait 2.1");
+		Assert.Empty(Shots(2.1f));
+		Assert.Equal(lives, Find<ControllerManager>().totalLife);
 		Assert.Equal(2, Find<UIMainManager>().popupFinishBoss.stars.Count(s => s.activeSelf));
 		Assert.True(boss == null);
 	}

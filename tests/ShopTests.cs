@@ -15,6 +15,17 @@ public class ShopTests : SceneTest
 		Assert.Equal(icons, Row(type).iconList.Count(i => i.activeSelf));
 	}
 
+	// The services' stand-ins only log to the console.
+	static string Logged(string command)
+	{
+		var log = new System.IO.StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(log);
+		try { Do(command); }
+		finally { System.Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	static void At(Vector3 expected, Vector3 actual)
 	{
 		Assert.Equal(expected.ToString(), actual.ToString());
@@ -35,15 +46,10 @@ public class ShopTests : SceneTest
 		GameSharedPref.SetLife(3);
 		GameSharedPref.SetPower(40);
 		Rooster.Singleton<AdmobManager>.Instance.bannerShown = false;
-		// The screen is only logged to the console.
-		var log = new System.IO.StringWriter();
-		var console = System.Console.Out;
-		System.Console.SetOut(log);
-		try { Do("shop"); }
-		finally { System.Console.SetOut(console); }
+		var log = Logged("shop");
 		Assert.Equal("1234", Find<ShopManager>().txtCoin.text);
 		Assert.True(Rooster.Singleton<AdmobManager>.Instance.bannerShown);
-		Assert.Contains("screen " + ScreenTrack.ShopScene, log.ToString());
+		Assert.Contains("screen " + ScreenTrack.ShopScene, log);
 		Assert.Equal(new[] { "Heart", "Kame", "Power" }, Object.FindObjectsOfType<ShopItem>().Select(i => i.txtTitle.text));
 		Shows(ShopItemType.Heart, EncryptManager.decode(@"Lg4V"), 6);
 		Shows(ShopItemType.Kame, "500", 2);
@@ -104,15 +110,18 @@ public class ShopTests : SceneTest
 		Assert.Equal(3, GameSharedPref.GetLife());
 		Assert.Equal(EventCategory.InAppFail + ": " + EncryptManager.decode("IRoUDiQbMhgCTykMRw4KHQ4EBAdMXkM=") + EncryptManager.decode("ChsIQ1lMSgk="), report.lastEvent);
 		Assert.True(ads.bannerShown);
+		// The row's last step, paid: the event names the SKU bought.
+		GameSharedPref.SetLife(2);
+		string log;
 		try
 		{
 			inApp.answerPaid = true;
-			Do("inapp heart");
+			log = Logged("inapp heart");
 		}
 		finally { inApp.answerPaid = false; }
-		Assert.Equal(4, GameSharedPref.GetLife());
-		Shows(ShopItemType.Heart, "10000", 4);
-		Assert.StartsWith(EventCategory.InAppSuccess + ": ", report.lastEvent);
+		Assert.Equal(6, GameSharedPref.GetLife());
+		Shows(ShopItemType.Heart, EncryptManager.decode(@"Lg4V"), 6);
+		Assert.Contains("event " + EventCategory.InAppSuccess + ": " + EncryptManager.decode("IRoUDiQbMhgCTzwYTQEKCl1XHBkZRFlP") + EncryptManager.decode("ChsIQ1xHR1FLDg=="), log);
 		Assert.Equal(1, PlayerPrefs.GetInt("RemoveAds"));
 		Assert.False(ads.bannerShown);
 	}

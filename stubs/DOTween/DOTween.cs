@@ -54,6 +54,7 @@ namespace DG.Tweening
 			return done ? Math.Max(left, 0) : -1;
 		}
 
+		// Jumps to the end value and runs the tween's OnComplete, as DOTween's Complete.
 		internal void Complete()
 		{
 			if (done || killed || Dead) return;
@@ -152,13 +153,13 @@ namespace DG.Tweening
 			return dt;
 		}
 
+		// As DOTween's Complete without callbacks: nested tweens complete, appended callbacks don't run.
 		internal override void End()
 		{
 			while (index < items.Count)
 			{
 				Item it = items[index++];
 				if (it.tween != null) it.tween.Complete();
-				else it.callback?.Invoke();
 			}
 		}
 	}
@@ -180,7 +181,8 @@ namespace DG.Tweening
 			}
 		}
 
-		// As DOTween's safe mode: an error in a tween or its callbacks is logged and ends that tween.
+		// As DOTween's safe mode: an error in a tween or its callbacks is logged and ends that tween
+		// (a scene load leaves a destroyed boss's sequences running).
 		static bool Safely(Func<bool> step)
 		{
 			try
@@ -211,18 +213,14 @@ namespace DG.Tweening
 			return Add(new Sequence());
 		}
 
-		// With complete, every running tween is first brought to its end, running the callbacks it
-		// has not run yet; tweens those callbacks start keep running.
+		// With complete, every running tween is first brought to its end (see Tween.Complete); then
+		// every tween still running is killed, those that the OnComplete callbacks started too.
 		public static void KillAll(bool complete = false)
 		{
-			Tween[] all = running.ToArray();
 			if (complete)
-				foreach (Tween t in all) Safely(() => { t.Complete(); return true; });
-			foreach (Tween t in all)
-			{
-				t.killed = !t.done;
-				running.Remove(t);
-			}
+				foreach (Tween t in running.ToArray()) Safely(() => { t.Complete(); return true; });
+			foreach (Tween t in running) t.killed = !t.done;
+			running.Clear();
 		}
 
 		public static void Kill(object target)
