@@ -237,10 +237,9 @@ public class Boss4: EnemyBase
 	}
 	public void EndGame () 
 	{
-         // Passing true completes every running tween before killing it, so pending OnComplete
-         // callbacks still run. Tweens created after this call, such as the one in Death, are not
-         // affected.
-         DOTween.KillAll(true);
+         // Every running tween is dropped without completing, so no pending OnComplete runs.
+         // Tweens created after this call, such as the one in Death, are not affected.
+         DOTween.KillAll();
          StopAllCoroutines();
          ControllerManager.Instance.EndLevel();
 	}

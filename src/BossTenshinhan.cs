@@ -368,9 +368,8 @@ public class BossTenshinhan : EnemyBase
 
     public void EndGame()
     {
-        // KillAll(true) completes tweens before killing them, so pending callbacks run one last
-        // time. This can fire queued attacks.
-        DOTween.KillAll(true);
+        // KillAll drops tweens without completing them, so no queued attack fires.
+        DOTween.KillAll();
         // Stops the beam spawning and facing coroutines, which would otherwise loop forever.
         StopAllCoroutines();
         SingletonGame<ControllerManager>.Instance.EndLevel();

@@ -65,6 +65,8 @@ public class BossAndPopupTests : SceneTest
 		Do("wait 0.55", "fight");
 		Assert.Equal(0, bar.ClipRect.width);
 		Assert.False(shot.gameObject.activeSelf);
+		// Killed before its flight up: the flight and its ring volleys are dropped.
+		Assert.False(boss.FireBoss.activeSelf);
 		Assert.True(main.block.activeSelf);
 		Assert.False(Find<ControllerManager>().etcLeft.gameObject.activeSelf);
 		Do("wait 1.8");
@@ -98,18 +100,21 @@ public class BossAndPopupTests : SceneTest
 		Assert.Equal(new[] { "(4.00, 0.00, 0.00) -1", "(6.00, 0.00, 0.00) 1" }, grass.Select(b => b.transform.position + " " + b.transform.localScale.x));
 		typeof(Boss4).GetMethod("Shoot", flags).Invoke(boss, null);
 		Assert.Equal(Times(2, "(0.70, 0.00, 0.00) 1"), Shots(1.3f));
-		Assert.Equal(2, Object.FindObjectsOfType<Explosion>().Count(e => e.transform.position.ToString() == "(0.00, 0.20, 0.00)"));
+		int Landed() => Object.FindObjectsOfType<Explosion>().Count(e => e.transform.position.ToString() == "(0.00, 0.20, 0.00)");
+		Assert.Equal(2, Landed());
 		Do("fight", "wait 0.4", "fight");
 		Assert.Equal(40, boss.HP);
 		Assert.Equal(0.5f, Find<BossHP>().bar.ClipRect.width);
-		// Killed while two shots are queued: they never fire.
+		// Killed while one shot, fired from afar, flies and one is queued: neither lands.
 		var lives = Find<ControllerManager>().totalLife;
+		boss.gunTip.localPosition = new Vector3(3, 0);
 		typeof(Boss4).GetMethod("Shoot", flags).Invoke(boss, null);
-		Do("wait 0.4", "fight");
+		Do("wait 0.55", "fight");
 		Assert.Equal(0, boss.HP);
 		Assert.Null(Find<BulletBoss>());
 		Assert.True(Find<UIMainManager>().block.activeSelf);
 		Assert.Empty(Shots(2.1f));
+		Assert.Equal(2, Landed());
 		Assert.Equal(lives, Find<ControllerManager>().totalLife);
 		Assert.Equal(2, Find<UIMainManager>().popupFinishBoss.stars.Count(s => s.activeSelf));
 		Assert.True(boss == null);
