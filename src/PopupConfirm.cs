@@ -17,6 +17,7 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 	
 	Action OnYesActionP;
 	Action OnNoActionP;
+	bool isShow;
 	
 	public TweenPosition tweenPosition;
 	public TweenAlpha tweenAlpha;
@@ -34,6 +35,7 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 	public void Show(string title,string message,Action OnYesAction,Action OnNoAction)
 	{
 		fade.SetActive(true);
+		isShow = true;
 		txtTitle.text = title;
 		txtMessage.text = message;
 
@@ -49,43 +51,45 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 	{
 		tweenAlpha.PlayReverse();
 		tweenPosition.PlayReverse();
+		isShow = false;
 
-		// The fade stays on for the position tween's duration so it covers the closing animation.
+		// The fade stays on for the position tween's duration so it covers the closing animation,
+		// and stays on if the dialog is shown again meanwhile.
 		DOTween.Sequence().AppendInterval(tweenPosition.duration).AppendCallback(()=>{
-			fade.SetActive(false);
+			if(!isShow)
+				fade.SetActive(false);
 		});
 
 	}
 	public void OnClickYes()
 	{
 		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		Hide();
         if(OnYesActionP != null)
         {
-            // The action runs before Hide, so it may reopen the dialog with new callbacks.
+            // The action runs after Hide, so it may reopen the dialog with new callbacks.
             OnYesActionP();
         }
-        
-		Hide();
 	}
 	
 	public void OnClickNo()
 	{
 		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		Hide();
         if(OnNoActionP != null)
         {
             OnNoActionP();
         }
-		Hide();
 	}
 
 	/// <summary>
 	/// Closing counts as No.
 	/// </summary>
 	public void OnClickExit(){
+		Hide();
 		if(OnNoActionP != null)
 		{
 			OnNoActionP();
 		}
-		Hide();
 	}
 }

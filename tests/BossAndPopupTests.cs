@@ -180,6 +180,11 @@ public class BossAndPopupTests : SceneTest
 			click();
 		}
 		Assert.Equal("ynn", log);
+		// A Yes action may show a follow-up dialog, which stays open.
+		confirm.Show("Title", "Sure?", () => confirm.Show("Next", "Really?", null));
+		Do("yes", "wait 0.3");
+		Assert.True(confirm.fade.activeSelf && confirm.tweenPosition.playedForward == true);
+		Assert.Equal("Next Really?", confirm.txtTitle.text + " " + confirm.txtMessage.text);
 	}
 
 	[Fact]
