@@ -33,6 +33,7 @@ public class BulletBase : MonoBehaviour {
 		collider2D.isTrigger = true;
 		rigid2D.gravityScale = 0;
 		rigid2D.isKinematic = true;
+		shootType = EnemyShootType.ShootStraight;
 	}
 
 	/// <summary>
@@ -42,6 +43,7 @@ public class BulletBase : MonoBehaviour {
 		collider2D.isTrigger = false;
 		rigid2D.gravityScale = 1f;
 		rigid2D.isKinematic = false;
+		shootType = EnemyShootType.ShootCannon;
 	}
 
 	public void StoneType (EnemyShootType shootType) {
@@ -55,6 +57,7 @@ public class BulletBase : MonoBehaviour {
 		collider2D.isTrigger = true;
 		rigid2D.gravityScale = 0;
 		rigid2D.isKinematic = true;
+		shootType = EnemyShootType.ShootFollow;
 	}
 
 	public virtual void OnEnable () {

@@ -307,10 +307,18 @@ public class SoundAndSingletonTests : SceneTest
 		var copy = new GameObject().AddComponent<SingletonProbe>();
 		EngineLoop.Step();
 		Assert.True(copy == null && placed != null);
+		// A copy found before the kept instance wakes only after a scene load.
+		var late = new GameObject();
+		late.SetActive(false);
+		Object.DontDestroyOnLoad(late);
+		copy = late.AddComponent<SingletonProbe>();
 		Load(ShopScene.Name);
 		var kept = Singleton<SingletonProbe>.Instance;
 		Load(GameScene.Name);
 		Assert.True(placed == null && kept != null);
 		Assert.Same(kept, Singleton<SingletonProbe>.Instance);
+		late.SetActive(true);
+		EngineLoop.Step();
+		Assert.True(copy == null && kept != null);
 	}
 }

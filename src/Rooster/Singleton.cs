@@ -39,12 +39,12 @@ namespace Rooster
 
         public virtual void Awake()
         {
-            // Only the second instance found is destroyed, so three or more copies need several
-            // Awake calls to collapse.
+            // One of the first two instances found is destroyed, never the cached one, so three or
+            // more copies need several Awake calls to collapse.
             var instances = FindObjectsOfType<T>();
             if (instances.Length > 1)
             {
-                Destroy(instances[1].gameObject);
+                Destroy((instances[1] == Instance ? instances[0] : instances[1]).gameObject);
             }
         }
     }

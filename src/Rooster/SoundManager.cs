@@ -43,9 +43,11 @@ namespace Rooster {
                 }
                 return;
             }
-            // SingleOrDefault throws if two clips share a name; with no match the clip is null and
-            // the name lookup below fails.
+            // SingleOrDefault throws if two clips share a name; with no match nothing changes.
             var clipMusic = musics.SingleOrDefault(d => d.name == musicName);
+            if (clipMusic == null) {
+                return;
+            }
             if (musicList.Count > 0 && !isReload) {
                 foreach (var sourceMusic in musicList) {
                     sourceMusic.Stop();
