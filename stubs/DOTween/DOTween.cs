@@ -26,8 +26,6 @@ namespace DG.Tweening
 		internal virtual void Begin() { }
 		// Advances a started tween; returns the time left over once it ends, or -1 while it runs.
 		internal abstract float Tick(float dt);
-		// Jumps a started tween to its end.
-		internal abstract void End();
 
 		internal float Eased(float t)
 		{
@@ -53,17 +51,6 @@ namespace DG.Tweening
 			}
 			return done ? Math.Max(left, 0) : -1;
 		}
-
-		// Jumps to the end value and runs the tween's OnComplete, as DOTween's Complete.
-		internal void Complete()
-		{
-			if (done || killed || Dead) return;
-			if (!started) { started = true; Begin(); }
-			End();
-			if (done) return;
-			done = true;
-			onComplete?.Invoke();
-		}
 	}
 
 	public class Tweener : Tween
@@ -80,8 +67,6 @@ namespace DG.Tweening
 			apply(Eased(duration > 0 ? Math.Min(1f, elapsed / duration) : 1f));
 			return elapsed >= duration ? elapsed - duration : -1;
 		}
-
-		internal override void End() { apply(Eased(1f)); }
 	}
 
 	public class PathTween : Tweener
@@ -152,16 +137,6 @@ namespace DG.Tweening
 			}
 			return dt;
 		}
-
-		// As DOTween's Complete without callbacks: nested tweens complete, appended callbacks don't run.
-		internal override void End()
-		{
-			while (index < items.Count)
-			{
-				Item it = items[index++];
-				if (it.tween != null) it.tween.Complete();
-			}
-		}
 	}
 
 	public static class DOTween
@@ -213,12 +188,9 @@ namespace DG.Tweening
 			return Add(new Sequence());
 		}
 
-		// With complete, every running tween is first brought to its end (see Tween.Complete); then
-		// every tween still running is killed, those that the OnComplete callbacks started too.
-		public static void KillAll(bool complete = false)
+		// Every running tween is dropped where it is, without its callbacks.
+		public static void KillAll()
 		{
-			if (complete)
-				foreach (Tween t in running.ToArray()) Safely(() => { t.Complete(); return true; });
 			foreach (Tween t in running) t.killed = !t.done;
 			running.Clear();
 		}
