@@ -86,13 +86,13 @@ public class BossTenshinhan : EnemyBase
         {
             yield return new WaitForSeconds(timeSpawnBeam);
             // No new beam is spawned while three or more are counted in the level.
-            if (SingletonGame<LevelManager>.Instance.LimitBeam < 3)
+            if (LevelManager.Instance.LimitBeam < 3)
             {
                 // Beams fall at a random x between the two stand points, at body height above
                 // stand point one.
                 var point = Random.Range(pointStand1.position.x, pointStand2.position.x);
                 PoolUtils.Spawn(EncryptManager.decode("OC0ITwAo"), new Vector3(point, pointStand1.position.y + collider2D.size.y / 2), Quaternion.identity);
-                SingletonGame<LevelManager>.Instance.LimitBeam++;
+                LevelManager.Instance.LimitBeam++;
             }
         }
     }
@@ -308,12 +308,12 @@ public class BossTenshinhan : EnemyBase
             HP -= ControllerManager.GetSongoku().attack;
             if (HP <= 0)
             {
-                SingletonGame<BossHP>.Instance.Show(HP, maxHP);
+                BossHP.Instance.Show(HP, maxHP);
                 Death();
             }
             else
             {
-                SingletonGame<BossHP>.Instance.Show(HP, maxHP);
+                BossHP.Instance.Show(HP, maxHP);
             }
         }
     }
@@ -345,7 +345,7 @@ public class BossTenshinhan : EnemyBase
                 .AppendInterval(2)
                 .AppendCallback(() =>
                 {
-                    SingletonGame<UIMainManager>.Instance.ShowPopupFinishBoss(numberStar);
+                    UIMainManager.Instance.ShowPopupFinishBoss(numberStar);
                     Destroy(gameObject);
                 });
         }
@@ -372,6 +372,6 @@ public class BossTenshinhan : EnemyBase
         DOTween.KillAll();
         // Stops the beam spawning and facing coroutines, which would otherwise loop forever.
         StopAllCoroutines();
-        SingletonGame<ControllerManager>.Instance.EndLevel();
+        ControllerManager.Instance.EndLevel();
     }
 }

@@ -292,7 +292,7 @@ public class ControllerManager : SingletonGame<ControllerManager> {
 	public static Songoku GetSongoku()
 	{
 		// Static shortcut that assumes the singleton instance exists.
-		return SingletonGame<ControllerManager>.Instance.songoku;
+		return Instance.songoku;
 	}
 
 	public void SetCurrentCheckPoint(Vector3 checkPoint)

@@ -63,7 +63,7 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 	}
 	public void OnClickYes()
 	{
-		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 		Hide();
         if(OnYesActionP != null)
         {
@@ -74,7 +74,7 @@ public class PopupConfirm : SingletonGame<PopupConfirm> {
 	
 	public void OnClickNo()
 	{
-		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 		Hide();
         if(OnNoActionP != null)
         {

@@ -60,6 +60,6 @@ public class PopupFinishBoss : SingletonGame<PopupFinishBoss> {
 			return;
 
 		gameObject.SetActive (false);
-		SingletonGame<UIMainManager>.Instance.ShowPopupVictory ();
+		UIMainManager.Instance.ShowPopupVictory ();
 	}
 }

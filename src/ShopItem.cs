@@ -49,14 +49,14 @@ public class ShopItem : MonoBase
 	{
 		if(IsMax())
 		{
-			SingletonGame<PopupConfirm>.Instance.Show(EncryptManager.decode(@"NA4fQAQbFA=="),Constants.SHOP_MAX_ITEM,()=>{return;});
+			PopupConfirm.Instance.Show(EncryptManager.decode(@"NA4fQAQbFA=="),Constants.SHOP_MAX_ITEM,()=>{return;});
 			return;
 		}
 		// effectRun blocks a second coin purchase while the fly-in effect for the previous one is
 		// still playing.
 		if(effectRun == false)
 		{
-			SingletonGame<PopupConfirm>.Instance.Show(EncryptManager.decode(@"IAADSAQHHg=="),Constants.SHOP_BUY_ITEM,()=>{
+			PopupConfirm.Instance.Show(EncryptManager.decode(@"IAADSAQHHg=="),Constants.SHOP_BUY_ITEM,()=>{
 				// Price is read inside the confirm callback, so it uses the count at the moment
 				// Yes is pressed.
 				int ss = (int)GetCoin();
@@ -68,7 +68,7 @@ public class ShopItem : MonoBase
 					
 				}else{
 					// Too few coins slides the in-app panel in instead of buying.
-					SingletonGame<ShopManager>.Instance.OnClickInApp();
+					ShopManager.Instance.OnClickInApp();
 				}
 			});
 		}
@@ -83,17 +83,17 @@ public class ShopItem : MonoBase
             return;
         // The SKU is looked up from the current count before purchase, so it prices the next
         // level.
-        Rooster.Singleton<InAppManager>.Instance.PurchaseProduct(GetSku(), (shop) =>
+        Singleton<InAppManager>.Instance.PurchaseProduct(GetSku(), (shop) =>
         {
             if(shop.success)
             {
-                Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.InAppSuccess, EncryptManager.decode("IRoUDiQbMhgCTzwYTQEKCl1XHBkZRFlP") + GetSku());
+                Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.InAppSuccess, EncryptManager.decode("IRoUDiQbMhgCTzwYTQEKCl1XHBkZRFlP") + GetSku());
                 CheckBuyItem();
                 // Any successful in-app purchase also turns off ads and hides the banner.
                 GameSharedPref.RemoveAds();
-				Rooster.Singleton<AdmobManager>.Instance.HideBanner();
+				Singleton<AdmobManager>.Instance.HideBanner();
             }else{
-                Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.InAppFail, EncryptManager.decode("IRoUDiQbMhgCTykMRw4KHQ4EBAdMXkM=") + GetSku());
+                Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.InAppFail, EncryptManager.decode("IRoUDiQbMhgCTykMRw4KHQ4EBAdMXkM=") + GetSku());
             } 
         });
     }
@@ -106,21 +106,21 @@ public class ShopItem : MonoBase
 		if(type == ShopItemType.Heart)
 		{
 			GameSharedPref.SetLife(1);
-			Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyLife, EncryptManager.decode("IRoUDiEcFQ1SHBoOTQccCg5NTw==")+GameSharedPref.GetLife()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
+			Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyLife, EncryptManager.decode("IRoUDiEcFQ1SHBoOTQccCg5NTw==")+GameSharedPref.GetLife()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
 		}else if(type == ShopItemType.Kame){
 			GameSharedPref.SetKame(1);
-			Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyKame, EncryptManager.decode("IRoUDiYUHg1SHBoOTQccCg5NTw==")+GameSharedPref.GetKame()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
+			Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyKame, EncryptManager.decode("IRoUDiYUHg1SHBoOTQccCg5NTw==")+GameSharedPref.GetKame()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
 		}else if(type==ShopItemType.Power){
 			// Power is stored in steps of 20, one icon per 20.
 			GameSharedPref.SetPower(20);
-			Rooster.Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyPower, EncryptManager.decode("IRoUDj0aBA0ATxwYTQEKCl1XVVI=")+GameSharedPref.GetPower()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
+			Singleton<GoogleAnalyticManager>.Instance.ReportEvent(EventCategory.BuyPower, EncryptManager.decode("IRoUDj0aBA0ATxwYTQEKCl1XVVI=")+GameSharedPref.GetPower()+EncryptManager.decode("QxMRDi4aGgZSVU8=")+GameSharedPref.GetCoin());
 		}
 		
 		// LoadIcon runs after the grant so the new slot is already counted; its child is then
 		// hidden and scaled back in by the effect.
 		LoadIcon();
 		
-		SingletonGame<ShopManager>.Instance.UpdateCoin();
+		ShopManager.Instance.UpdateCoin();
 		effectRun = true;
 		if(type == ShopItemType.Heart)
 		{
@@ -128,14 +128,14 @@ public class ShopItem : MonoBase
 			// -1.
 			var icon = iconList[GameSharedPref.GetLife()-1].transform.parent;
 			icon.GetChild(0).localScale = Vector3.zero;
-			SingletonGame<ShopManager>.Instance.EffectHeart(icon,()=>{
+			ShopManager.Instance.EffectHeart(icon,()=>{
 				icon.GetChild(0).DOScale(1,0.5f);
 				effectRun = false;
 			});
 		}else if(type == ShopItemType.Kame){
 			var icon = iconList[GameSharedPref.GetKame()-1].transform.parent;
 			icon.GetChild(0).localScale = Vector3.zero;
-			SingletonGame<ShopManager>.Instance.EffectKame(icon,()=>{
+			ShopManager.Instance.EffectKame(icon,()=>{
 				icon.GetChild(0).DOScale(1,0.5f);
 				effectRun = false;
 			});
@@ -143,7 +143,7 @@ public class ShopItem : MonoBase
 			// Power 60 gives slot 60/20-1 = 2.
 			var icon = iconList[GameSharedPref.GetPower()/20-1].transform.parent;
 			icon.GetChild(0).localScale = Vector3.zero;
-			SingletonGame<ShopManager>.Instance.EffectPower(icon,()=>{
+			ShopManager.Instance.EffectPower(icon,()=>{
 				icon.GetChild(0).DOScale(1,0.5f);
 				effectRun = false;
 			});
@@ -167,7 +167,7 @@ public class ShopItem : MonoBase
 			{
 				txtCoin.text = EncryptManager.decode(@"Lg4V");
 			}else{
-				txtCoin.text = SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number).ToString();
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type,number).ToString();
 			}
 		}else if(type == ShopItemType.Kame){
 			number = GameSharedPref.GetKame();
@@ -178,7 +178,7 @@ public class ShopItem : MonoBase
 			{
 				txtCoin.text = EncryptManager.decode(@"Lg4V");
 			}else{
-				txtCoin.text = SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number).ToString();
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type,number).ToString();
 			}
 		}else if(type == ShopItemType.Power){
 			// Power level is the stored value divided by 20, e.g. 100 gives level 5.
@@ -191,7 +191,7 @@ public class ShopItem : MonoBase
 			{
 				txtCoin.text = EncryptManager.decode(@"Lg4V");
 			}else{
-				txtCoin.text = SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number).ToString();
+				txtCoin.text = ShopManager.Instance.GetBuyCoin(type,number).ToString();
 			}
 		}
 		// Icons beyond the current count are hidden, so a count above iconList.Count just shows
@@ -216,13 +216,13 @@ public class ShopItem : MonoBase
 		{
 			number = GameSharedPref.GetLife();
 			
-			return SingletonGame<ShopManager>.Instance.GetSku(type,number);
+			return ShopManager.Instance.GetSku(type,number);
 		}else if(type == ShopItemType.Kame){
 			number = GameSharedPref.GetKame();
-			return SingletonGame<ShopManager>.Instance.GetSku(type,number);
+			return ShopManager.Instance.GetSku(type,number);
 		}else if(type == ShopItemType.Power){
 			number = GameSharedPref.GetPower()/20;
-			return SingletonGame<ShopManager>.Instance.GetSku(type,number);
+			return ShopManager.Instance.GetSku(type,number);
 		}
 		return string.Empty ;
 	}
@@ -235,14 +235,14 @@ public class ShopItem : MonoBase
 		if(type == ShopItemType.Heart)
 		{
 			number = GameSharedPref.GetLife();
-			UnityEngine.Debug.Log(EncryptManager.decode(@"Kz9NFE0=")+SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number));
-			return SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number);
+			UnityEngine.Debug.Log(EncryptManager.decode(@"Kz9NFE0=")+ShopManager.Instance.GetBuyCoin(type,number));
+			return ShopManager.Instance.GetBuyCoin(type,number);
 		}else if(type == ShopItemType.Kame){
 			number = GameSharedPref.GetKame();
-			return SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number);
+			return ShopManager.Instance.GetBuyCoin(type,number);
 		}else if(type == ShopItemType.Power){
 			number = GameSharedPref.GetPower()/20;
-			return SingletonGame<ShopManager>.Instance.GetBuyCoin(type,number);
+			return ShopManager.Instance.GetBuyCoin(type,number);
 		}
 		return 0;
 	}

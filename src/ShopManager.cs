@@ -40,8 +40,8 @@ public class ShopManager : SingletonGame<ShopManager> {
 	// Use this for initialization
 	void Start () {
 		UpdateCoin();
-		Rooster.Singleton<AdmobManager>.Instance.ShowBanner();
-		Rooster.Singleton<GoogleAnalyticManager>.Instance.LogScreen(ScreenTrack.ShopScene.ToString());
+		Singleton<AdmobManager>.Instance.ShowBanner();
+		Singleton<GoogleAnalyticManager>.Instance.LogScreen(ScreenTrack.ShopScene.ToString());
 	}
 	public void UpdateCoin()
 	{
@@ -51,13 +51,13 @@ public class ShopManager : SingletonGame<ShopManager> {
 
 	public void OnClickBack()
 	{
-		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 		Application.LoadLevel(EncryptManager.decode("LgoDWz4WFgYX"));
 
 	}
 	public void OnClickBackShop()
 	{
-		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 		buttonShop.SetActive(false);
 		// The two panels move in opposite directions over the same 0.6 s so one replaces the
 		// other.
@@ -66,7 +66,7 @@ public class ShopManager : SingletonGame<ShopManager> {
 	}
 	public void OnClickInApp()
 	{
-		Rooster.SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
+		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 		// The back button is shown only once the in-app panel has arrived.
 		shopInApp.DOLocalMoveX(0,0.6f).SetEase(animCurve).OnComplete(()=>{
 			buttonShop.SetActive(true);
