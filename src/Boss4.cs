@@ -131,14 +131,14 @@ public class Boss4: EnemyBase
 			DOTween.Sequence().AppendInterval(i * 0.5f + 0.5f).AppendCallback(() =>
 			{
 				SetAnimationState(1, fireAnimation, false);
-				BulletBoss trans = PoolUtils.Spawn<BulletBoss>(EncryptManager.decode("OC0YQgEQBzUwABweGw=="), gunTip.position, Quaternion.identity);
+				BulletBoss bullet = PoolUtils.Spawn<BulletBoss>(EncryptManager.decode("OC0YQgEQBzUwABweGw=="), gunTip.position, Quaternion.identity);
 				// The bullet flies to where the player is when it fires, 0.2 above the pivot.
 				// Flight time is bulletSpeed * 5 * fixedDeltaTime, for example 10 * 5 * 0.02 = 1
 				// second.
-				trans.transform.DOMove(new Vector3(ControllerManager.GetSongoku().transform.position.x, ControllerManager.GetSongoku().transform.position.y + 0.2f), bulletSpeed * 5 * Time.fixedDeltaTime).OnComplete(() =>
+				bullet.transform.DOMove(new Vector3(ControllerManager.GetSongoku().transform.position.x, ControllerManager.GetSongoku().transform.position.y + 0.2f), bulletSpeed * 5 * Time.fixedDeltaTime).OnComplete(() =>
 				{
-					PoolUtils.Spawn(EncryptManager.decode("OCoLSAgWBzU0Bh0IHA=="),trans.transform.position, Quaternion.identity);
-					trans.DestroyBullet();
+					PoolUtils.Spawn(EncryptManager.decode("OCoLSAgWBzU0Bh0IHA=="),bullet.transform.position, Quaternion.identity);
+					bullet.DestroyBullet();
 				});
 			});
 		}

@@ -194,7 +194,7 @@ public class BossTenshinhan : EnemyBase
 
     private void ActionShootSkill2Expand()
     {
-        Transform[] PTrans = new Transform[] { pointBullet1, pointBullet2 };
+        Transform[] points = new Transform[] { pointBullet1, pointBullet2 };
         for (var i = 1; i <= numberShoot; i++)
         {
             DOTween
@@ -206,7 +206,7 @@ public class BossTenshinhan : EnemyBase
                     SetAnimationState(1, fireAnimation, false);
                     // Each volley picks one of the two bullet points at random, independently of
                     // earlier volleys.
-                    var point = PTrans[Random.Range(0, PTrans.Length)].position;
+                    var point = points[Random.Range(0, points.Length)].position;
                     for (var j = 0; j < 8; j++)
                     {
                         var bullet = PoolUtils.Spawn<BulletBoss>(skill4, point, Quaternion.Euler(0, 0, 45 * j));
@@ -326,12 +326,12 @@ public class BossTenshinhan : EnemyBase
         {
             // All boss bullets in the scene are returned to the pool so none remain after the
             // fight.
-            var bulletBoss = FindObjectsOfType<BulletBoss>();
-            if (bulletBoss.Length > 0)
+            var bullets = FindObjectsOfType<BulletBoss>();
+            if (bullets.Length > 0)
             {
-                for (var i = 0; i < bulletBoss.Length; i++)
+                for (var i = 0; i < bullets.Length; i++)
                 {
-                    PoolUtils.Despawn(bulletBoss[i].transform);
+                    PoolUtils.Despawn(bullets[i].transform);
                 }
             }
             isDie = true;

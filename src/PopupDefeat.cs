@@ -63,10 +63,10 @@ public class PopupDefeat : SingletonGame<PopupDefeat> {
             transform.parent.gameObject.SetActive(false);
             // A new player is spawned at the begin point and becomes the target of the camera and
             // controller.
-            Songoku som = PoolUtils.Spawn<Songoku>(EncryptManager.decode(@"MAADSQIeBjgeDhYIXA=="), BeginPoint.Instance.newPosition(), Quaternion.identity);
-            SmoothFollow.Instance.SetTarget(som.transform);
+            Songoku songoku = PoolUtils.Spawn<Songoku>(EncryptManager.decode(@"MAADSQIeBjgeDhYIXA=="), BeginPoint.Instance.newPosition(), Quaternion.identity);
+            SmoothFollow.Instance.SetTarget(songoku.transform);
             SmoothFollow.Instance.ActiveCamera();
-            ControllerManager.Instance.SetController(som);
+            ControllerManager.Instance.SetController(songoku);
             ControllerManager.Instance.Relife();
             ControllerManager.Instance.ResetLife();
         }

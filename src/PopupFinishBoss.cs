@@ -11,7 +11,7 @@ public class PopupFinishBoss : SingletonGame<PopupFinishBoss> {
 
 	public List<GameObject> stars;
 
-	bool IsClick;
+	bool isClick;
 
 	public void Show(int starNumber){
 		// Stars before the last are shown fully opaque with their tweens removed; the last keeps
@@ -35,7 +35,7 @@ public class PopupFinishBoss : SingletonGame<PopupFinishBoss> {
 		if(starNumber<5){
 			DOTween.Sequence().AppendInterval (3.0f).AppendCallback (delegate {
 				buttonTouch.DOLocalMoveY(-293,0.5f);
-				IsClick = true;
+				isClick = true;
 			});
 		}
 	}
@@ -50,13 +50,13 @@ public class PopupFinishBoss : SingletonGame<PopupFinishBoss> {
 		DOTween.Sequence().AppendInterval(2.0f).AppendCallback (delegate {
 			buttonTouch.DOLocalMoveY(-293,0.5f);
 			lightS.SetActive(false);
-			IsClick = true;
+			isClick = true;
 		});
 	}
 
 	public void OnClickRecieve(){
 		// Clicks are ignored until the button has moved into view.
-		if (IsClick == false)
+		if (isClick == false)
 			return;
 
 		gameObject.SetActive (false);

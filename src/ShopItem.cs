@@ -30,11 +30,6 @@ public class ShopItem : MonoBase
 	
 	private bool effectRun;
 	
-	/// <summary>
-	/// Unused in the shown code.
-	/// </summary>
-	static Action akk;
-	
 	// Use this for initialization
 	void Start ()
 	{
@@ -59,11 +54,11 @@ public class ShopItem : MonoBase
 			PopupConfirm.Instance.Show(EncryptManager.decode(@"IAADSAQHHg=="),Constants.SHOP_BUY_ITEM,()=>{
 				// Price is read inside the confirm callback, so it uses the count at the moment
 				// Yes is pressed.
-				int ss = (int)GetCoin();
-				if(ss <= GameSharedPref.GetCoin())
+				int price = (int)GetCoin();
+				if(price <= GameSharedPref.GetCoin())
 				{
 					// SetCoin takes a delta, so the negative price deducts it.
-					GameSharedPref.SetCoin(-ss);
+					GameSharedPref.SetCoin(-price);
 					CheckBuyItem();
 					
 				}else{
