@@ -98,10 +98,10 @@ public class BulletEnemy : BulletBase {
 			switch (shootType)
 			{
 				case EnemyShootType.ShootStraight:
-					this.ShootStraight();
+					ShootStraight();
 					break;
 				case EnemyShootType.ShootFollow:
-					this.ShootFollow();
+					ShootFollow();
 					break;
 			}
 		}

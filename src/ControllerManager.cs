@@ -128,11 +128,8 @@ public class ControllerManager : SingletonGame<ControllerManager> {
 	{
 		SoundManager.Instance.PlaySound(EncryptManager.decode("ARoZWgIbLAseBgwG"));
 
-		Sequence subSequence;
-		subSequence = DOTween.Sequence();
 		// Waits roughly one frame before destroying the tutorial and hiding the fire button.
-		subSequence.AppendInterval(0.016f);
-		subSequence.AppendCallback(()=>{
+		DOTween.Sequence().AppendInterval(0.016f).AppendCallback(()=>{
 			// Scaling the position by ten moves the button off screen instead of disabling it.
 			buttonFire.transform.localPosition = posFire * 10;
 

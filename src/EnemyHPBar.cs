@@ -22,10 +22,7 @@ public class EnemyHPBar : MonoBehaviour {
 		if(!barMain.activeSelf)
 		{
 			barMain.SetActive(true);
-			Sequence subSequence;
-			subSequence = DOTween.Sequence();
-			subSequence.AppendInterval(0.5f);
-			subSequence.AppendCallback(()=>{
+			DOTween.Sequence().AppendInterval(0.5f).AppendCallback(()=>{
 				Hide();
 			});
 
