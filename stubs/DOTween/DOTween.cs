@@ -191,7 +191,7 @@ namespace DG.Tweening
 		// Every running tween is dropped where it is, without its callbacks.
 		public static void KillAll()
 		{
-			foreach (Tween t in running) t.killed = !t.done;
+			foreach (Tween t in running) t.killed = true;
 			running.Clear();
 		}
 
